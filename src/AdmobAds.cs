@@ -24,6 +24,7 @@ public class AdmobAds : MonoBehaviour
         string adUnitId = "ca-app-pub-0000000000000000/0000000000";
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
         RequestBanner();
+        StartCoroutine(RefreshBanner());
     }
 
     void RequestBanner()

@@ -190,8 +190,9 @@ public class Game : MonoBehaviour
 		if(moveInProgress)
 			return;
 		
-		// The pre-move table goes into undoTableBack and only becomes undoTable when the move
-		// actually shifts something, so a blocked swipe keeps the previous undo step.
+		// The pre-move table goes into undoTableBack and only becomes undoTable, with the score and
+		// the undo button, when the move actually shifts something, so a blocked swipe keeps the
+		// previous undo step.
 		SaveTable4Undo();
 
 		bool slid = false;
@@ -252,6 +253,8 @@ public class Game : MonoBehaviour
 			SetTileTargetPos();
 			moveInProgress = true;
 			canUndo = true;
+			prevScore = score;
+			undoButton.SetActive(true);
 			for(int i=0;i<tableSize;i++){
 				for(int j=0;j<tableSize;j++){
 					undoTable[i,j] = undoTableBack[i,j];
@@ -458,8 +461,6 @@ public class Game : MonoBehaviour
 	}
 
 	void SaveTable4Undo(){
-		prevScore = score;
-		undoButton.SetActive(true);
 		for(int i=0;i<tableSize;i++){
 			for(int j=0;j<tableSize;j++){
 				if(tileTable[i,j] != null){

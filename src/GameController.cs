@@ -74,21 +74,25 @@ public class GameController : MonoBehaviour {
                 BestTileGameOver.sprite = game.BestTileSprite;
             }
             else
-            if (GameInput.swipeDirection == GameInput.SwipeDirection.eRight)
             {
-                game.SlideTable(SlidingDirection.eRight);
-            }
-            else if (GameInput.swipeDirection == GameInput.SwipeDirection.eLeft)
-            {
-                game.SlideTable(SlidingDirection.eLeft);
-            }
-            else if (GameInput.swipeDirection == GameInput.SwipeDirection.eUp)
-            {
-                game.SlideTable(SlidingDirection.eUp);
-            }
-            else if (GameInput.swipeDirection == GameInput.SwipeDirection.eDown)
-            {
-                game.SlideTable(SlidingDirection.eDown);
+                // Reading the swipe clears it, so it is read once a frame.
+                var swipe = GameInput.swipeDirection;
+                if (swipe == GameInput.SwipeDirection.eRight)
+                {
+                    game.SlideTable(SlidingDirection.eRight);
+                }
+                else if (swipe == GameInput.SwipeDirection.eLeft)
+                {
+                    game.SlideTable(SlidingDirection.eLeft);
+                }
+                else if (swipe == GameInput.SwipeDirection.eUp)
+                {
+                    game.SlideTable(SlidingDirection.eUp);
+                }
+                else if (swipe == GameInput.SwipeDirection.eDown)
+                {
+                    game.SlideTable(SlidingDirection.eDown);
+                }
             }
         }
     }
