@@ -53,12 +53,11 @@ public class ChartboostAds : MonoBehaviour {
 
     public static void ShowRewardedVideo()
     {
-        // Landscape is set for the video. The dismiss, close and complete handlers each set
-        // portrait again.
-        Screen.orientation = ScreenOrientation.LandscapeLeft;
-
+        // Landscape is set only when a video is shown. The dismiss, close and complete handlers
+        // each set portrait again.
         if (Chartboost.isInitialized())
         {
+            Screen.orientation = ScreenOrientation.LandscapeLeft;
             Chartboost.showRewardedVideo(CBLocation.Default);
             // A shown video counts as used, so another must be cached before IsVideoReady returns
             // true.

@@ -255,13 +255,13 @@ public class GameController : MonoBehaviour {
 
         game.gameType = CustomGameType;
         gameType = CustomGameType;
-        gameState = GameState.eRunning;
 
         long score;
         int customFlags;
         int[,] table;
         if (storage.ReadGameData(out table, out score, out customFlags, CustomGameType))
         {
+            gameState = GameState.eRunning;
             gameUI.SetActive(true);
             game.gameObject.SetActive(true);
             game.StartGame(table, score, customFlags);
@@ -320,11 +320,12 @@ public class GameController : MonoBehaviour {
     public void ResetButtonYes()
     {
         // A custom reset returns to the settings screen so flags can be chosen again. The board
-        // stays hidden until a start method shows it.
+        // stays hidden, and is neither saved nor played, until a start method shows it.
         if (gameType == CustomGameType)
         {
             resetConfirmUI.SetActive(false);
             customUI.SetActive(true);
+            gameState = GameState.eNotStarted;
         }
         else
         {
