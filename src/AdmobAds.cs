@@ -29,10 +29,10 @@ public class AdmobAds : MonoBehaviour
 
     void RequestBanner()
     {
-        var request2 = new AdRequest.Builder()
+        var request = new AdRequest.Builder()
             .AddTestDevice(AdRequest.TestDeviceSimulator)
             .Build();
-        bannerView.LoadAd(request2);
+        bannerView.LoadAd(request);
     }
 
     /// <summary>
