@@ -240,8 +240,7 @@ public class GameController : MonoBehaviour {
         int flags = 1;
 
         game.StartGame(4, flags);
-        var customBestStr = PlayerPrefs.GetString(gameType + "BestScore", "0");
-        customBest = long.Parse(customBestStr);
+        customBest = long.Parse(PlayerPrefs.GetString(gameType + "BestScore", "0"));
         bestScoreTxt.text = customBest.ToString();
     }
 

@@ -65,8 +65,7 @@ public class GameStorage : MonoBehaviour {
         }
 
         table = new int[size, size];
-        var scoreStr = PlayerPrefs.GetString(gameType + "Score", "0");
-        score = long.Parse(scoreStr);
+        score = long.Parse(PlayerPrefs.GetString(gameType + "Score", "0"));
         customFlags = PlayerPrefs.GetInt(gameType + "CustomFlags", 0);
 
         for (int x = 0; x < size; x++)
