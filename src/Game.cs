@@ -104,8 +104,8 @@ public class Game : MonoBehaviour
 		GenerateNewTile(Random.Range(0, 5) == 4 ? 1 : 0);
 		GenerateNewTile(Random.Range(0, 5) == 4 ? 1 : 0);
 
-		// Bit 0 of customFlags adds one or two blocking tiles, placed after the number tiles.
-		if ((customFlags & 1) != 0) {
+		// The eBlackTiles flag adds one or two blocking tiles, placed after the number tiles.
+		if ((customFlags & (int)CustomGameFlags.eBlackTiles) != 0) {
 			var blockTilesNumber = Random.Range(1, 3);
 			for (var i = 0; i < blockTilesNumber; i++)
 			{

@@ -237,7 +237,7 @@ public class GameController : MonoBehaviour {
         game.gameObject.SetActive(true);
 
         //fibonacci
-        int flags = 1;
+        int flags = (int)CustomGameFlags.eBlackTiles;
 
         game.StartGame(4, flags);
         customBest = long.Parse(PlayerPrefs.GetString(gameType + "BestScore", "0"));
